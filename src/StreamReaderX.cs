@@ -41,7 +41,11 @@ namespace ConvRegToInf
         if (i == 0)
         {
           if (sb.Length > 0)
+          {
+            // A last line with no '\n' comes back as it is, with nothing after it.
+            EndingString = "";
             return sb.ToString();
+          }
 
           return null;
         }
