@@ -218,7 +218,8 @@ namespace ConvRegToInf
     private void SelectIcon( MessageBoxIcon ic )
     {
       // Error and Stop share Hand's value, Information shares Asterisk's and Warning shares
-      // Exclamation's, so these cases cover them too.
+      // Exclamation's, so these cases cover them too. None and any other value show no icon.
+      icon = null;
       switch( ic )
       {
         case MessageBoxIcon.Asterisk:
