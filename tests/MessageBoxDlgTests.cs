@@ -59,15 +59,16 @@ namespace ConvRegToInf.Tests
       for (int y = 13; y < 45; y++)
         for (int x = 13; x < 45; x++)
           pixels.Add(bmp.GetPixel(x, y).ToArgb());
-      bmp.Dispose();
       return pixels;
     }
 
     private static List<int> IconArea(Form dlg)
     {
-      Bitmap bmp = new Bitmap(dlg.ClientSize.Width, dlg.ClientSize.Height);
-      dlg.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
-      return IconArea(bmp);
+      using (Bitmap bmp = new Bitmap(dlg.ClientSize.Width, dlg.ClientSize.Height))
+      {
+        dlg.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+        return IconArea(bmp);
+      }
     }
 
     [Fact]
@@ -123,13 +124,15 @@ namespace ConvRegToInf.Tests
       Assert.Equal(20 + 2 * 75 + 4 + 20, dlg.ClientSize.Width);
 
       Press(dlg, () => dlg.AcceptButton, () => dlg.Show("Icon", "Icons", MessageBoxButtons.OKCancel, icon));
-      Bitmap painted = new Bitmap(45, 45);
-      using (Graphics g = Graphics.FromImage(painted))
+      using (Bitmap painted = new Bitmap(45, 45))
       {
-        g.Clear(dlg.BackColor);
-        g.DrawIcon((Icon)typeof(SystemIcons).GetProperty(systemIcon).GetValue(null), 13, 13);
+        using (Graphics g = Graphics.FromImage(painted))
+        {
+          g.Clear(dlg.BackColor);
+          g.DrawIcon((Icon)typeof(SystemIcons).GetProperty(systemIcon).GetValue(null), 13, 13);
+        }
+        Assert.Equal(IconArea(painted), IconArea(dlg));
       }
-      Assert.Equal(IconArea(painted), IconArea(dlg));
       Assert.Equal(55, Label(dlg).Left);
       Assert.Equal(40 + 2 * 75 + 4 + 40, dlg.ClientSize.Width);
 
