@@ -83,10 +83,12 @@ namespace ConvRegToInf
       int width;
       int buttonsWidth;
       
-      // Drops the previous call's buttons so showing the same dialog again does not stack them.
+      // Drops and disposes the previous call's buttons so showing the same dialog again neither
+      // stacks them nor keeps their handles.
       for( int i = 0; i < Count; i++ )
       {
         Controls.Remove( col[i] );
+        col[i].Dispose();
         col[i] = null;
       }
       
