@@ -14,9 +14,9 @@ namespace ConvRegToInf
     private StringBuilder sb;
     private char[] c;
 
-    public StreamReaderX(string stream, Encoding encoding, bool detectEncodingFromByteOrderMarks)
+    public StreamReaderX(string path, Encoding encoding, bool detectEncodingFromByteOrderMarks)
     {
-      sr = new StreamReader(stream, encoding, detectEncodingFromByteOrderMarks);
+      sr = new StreamReader(path, encoding, detectEncodingFromByteOrderMarks);
       sb = new StringBuilder();
       sb.Capacity = 1024;
       sb.Length = 0;
